@@ -19,6 +19,9 @@ using System.Runtime.InteropServices;
 // COM, affectez la valeur true à l'attribut ComVisible pour ce type.
 [assembly: ComVisible(false)]
 
+// Les tests accèdent aux classes internes (Configuration, Dossier, Photo).
+[assembly: InternalsVisibleTo("Photo_Dating.Tests")]
+
 // Le GUID suivant est pour l'ID de la typelib si ce projet est exposé à COM
 [assembly: Guid("4DAAE0D6-DC5E-4913-8901-DD7801F54A58")]
 

@@ -202,7 +202,7 @@ namespace Photo_Dating
                 /* On affiche le nom de la photo */
                 NotifyObservers("Chargement : " + Litmp.nomOriginal);
                 /* On charge la photo */
-                Litmp.phtPhoto = new Photo(path + '\\' + Litmp.nomOriginal);
+                Litmp.phtPhoto = new Photo(path + Path.DirectorySeparatorChar + Litmp.nomOriginal);
                 liPhotos.Add(Litmp);
             }
             /* On charge les fichiers jpeg */
@@ -212,7 +212,7 @@ namespace Photo_Dating
                 /* On affiche le nom de la photo */
                 NotifyObservers("Chargement : " + Litmp.nomOriginal);
                 /* On charge la photo */
-                Litmp.phtPhoto = new Photo(path + '\\' + Litmp.nomOriginal);
+                Litmp.phtPhoto = new Photo(path + Path.DirectorySeparatorChar + Litmp.nomOriginal);
                 /* On ajoute la photo a la liste */
                 liPhotos.Add(Litmp);
             }

@@ -59,9 +59,9 @@ namespace Photo_Dating
             // The Bitmap keeps the file open until Dispose, so Rename must release it before
             // moving the file.
             image = new Bitmap(FileName);
-            // Only a backslash separates the folder: with none, i is -1, path becomes empty and
-            // the name is taken whole.
-            int i = FileName.LastIndexOf('\\');
+            // The system's separator splits off the folder: with none, i is -1, path becomes empty
+            // and the name is taken whole.
+            int i = FileName.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             path = FileName.Substring(0, i + 1);
             nomFichier = FileName.Substring(i + 1, FileName.Length - i - 1);
             // A name without a dot gives i = -1, so the extension becomes the whole name and the

@@ -13,6 +13,8 @@ namespace Photo_Dating
         {
             Application.EnableVisualStyles();
             Application.DoEvents();
+            // The settings are read before the window, whose mask list comes from them.
+            Configuration.Initialize();
             // An optional first argument is passed to frmMain. Any other arguments are ignored.
             if (args.Length == 0)
             { Application.Run(new frmMain()); }

@@ -9,7 +9,7 @@ using Photo_Dating.Properties;
 
 namespace Photo_Dating
 {
-    public class frmMain : Form
+    public class frmMain : Form, IObserver
     {
         /// <summary>
         /// Backslash is not in this list, so a pattern may produce subfolders, which
@@ -21,7 +21,6 @@ namespace Photo_Dating
         String strNPhoto;
         String strDossier;
 
-        private System.Collections.ArrayList alPhotos;
         private OpenFileDialog ofdPhoto;
         private Label lblFileName;
         private Button cmdExit;
@@ -46,6 +45,7 @@ namespace Photo_Dating
         private Button cmdSkip;
         private CheckBox chkBackup;
         private Bitmap bmpPhoto;
+        private Dossier dosDossier;
 
         public frmMain()
         {
@@ -147,7 +147,6 @@ namespace Photo_Dating
             // 
             // cmdDossier
             // 
-            this.cmdDossier.Enabled = false;
             this.cmdDossier.Location = new System.Drawing.Point(8, 200);
             this.cmdDossier.Name = "cmdDossier";
             this.cmdDossier.Size = new System.Drawing.Size(176, 32);
@@ -254,24 +253,12 @@ namespace Photo_Dating
             // cboPattern
             // 
             this.cboPattern.Enabled = false;
-            this.cboPattern.Items.AddRange(new object[] {
-            "<yyyy>-<MM>-<dd>, <HH>h<mm>",
-            "<yyyy>-<MM>-<dd> @ <HH>h<mm>",
-            "<yyyy>-<MM>-<dd>, *",
-            "<yyyy>-<MM>-<dd>\\*",
-            "<yyyy>-<MM>-<dd> - <HH>h<mm>",
-            "<yyyy>-<MM>-<dd>\\<HH>h<mm>",
-            "<yyyy>_<MM>_<dd>_<HH>_<mm>",
-            "<yyyy>-<MM>-<dd> (<HH>h<mm>)",
-            "<yyyy>-<MM>-<dd> (*)",
-            "<yyyy>-<MM>-<dd> (<HH>h<mm>), *",
-            "* (<ddd> <yyyy>-<MM>-<dd>)",
-            "* (<ddd> <yyyy>-<MM>-<dd>, <HH>h<mm>)"});
+            this.cboPattern.Items.AddRange(Configuration.Patterns);
             this.cboPattern.Location = new System.Drawing.Point(200, 48);
             this.cboPattern.Name = "cboPattern";
             this.cboPattern.Size = new System.Drawing.Size(160, 21);
             this.cboPattern.TabIndex = 8;
-            this.cboPattern.Text = "<yyyy>-<MM>-<dd>, <HH>h<mm>";
+            this.cboPattern.Text = Configuration.CurrentPattern;
             this.cboPattern.TextChanged += new System.EventHandler(this.cboPattern_TextChanged);
             // 
             // cmdSkip
@@ -282,9 +269,11 @@ namespace Photo_Dating
             this.cmdSkip.Size = new System.Drawing.Size(84, 32);
             this.cmdSkip.TabIndex = 3;
             this.cmdSkip.Text = "P&asser";
+            this.cmdSkip.Click += new System.EventHandler(this.cmdSkip_Click);
             // 
             // chkBackup
             // 
+            this.chkBackup.CheckState = Configuration.Backup;
             this.chkBackup.Enabled = false;
             this.chkBackup.Location = new System.Drawing.Point(200, 136);
             this.chkBackup.Name = "chkBackup";
@@ -394,6 +383,7 @@ namespace Photo_Dating
             }
             else
             {
+                FermerDossier();
                 LoadPhoto(ofdPhoto.FileName);
             }
             sbpEtat.Text = "Prêt...";
@@ -420,6 +410,20 @@ namespace Photo_Dating
         }
         private void cmdRename_Click(object sender, EventArgs e)
         {
+            // The mask and the copy option in use are those shown at the next start.
+            Configuration.CurrentPattern = cboPattern.Text;
+            Configuration.Backup = chkBackup.CheckState;
+            if (dosDossier != null)
+            {
+                // The preview's bitmap is released so that the folder's photo can be moved.
+                bmpPhoto.Dispose();
+                if (chkBackup.CheckState == CheckState.Checked)
+                { dosDossier.CopyCurrent(); }
+                else
+                { dosDossier.RenameCurrent(); }
+                cmdSkip_Click(sender, e);
+                return;
+            }
             String SourceName = strDossier + strPhoto;
             String TargetName = strDossier + strNPhoto;
             switch (chkBackup.CheckState)
@@ -444,8 +448,9 @@ namespace Photo_Dating
                         File.Move(SourceName, TargetName);
                         MessageBox.Show("La photo \"" + strPhoto + "\" a été renommée en \"" + strNPhoto + "\".", "Photo renommée", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         // Reloading from the new path refreshes the name, the folder and the held
-                        // bitmap.
-                        LoadPhoto(TargetName);
+                        // bitmap. GetFullPath gives GDI+ a path it can open when the new name holds
+                        // the mask's subfolder backslash.
+                        LoadPhoto(Path.GetFullPath(TargetName));
                     }
                     catch (IOException ex)
                     {
@@ -489,6 +494,25 @@ namespace Photo_Dating
             }
         }
 
+        private void cmdSkip_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                dosDossier.Next();
+                LoadPhoto(dosDossier.Current.Path + dosDossier.Current.FileName);
+            }
+            catch (IndexOutOfRangeException)
+            {
+                // The folder is done: the window is back in its one-photo state.
+                FermerDossier();
+                lblFileName.Text = "";
+                lblNewFileName.Text = "";
+                picPreview.Image = null;
+                dtpDate.Enabled = false;
+                cboPattern.Enabled = false;
+                chkBackup.Enabled = false;
+            }
+        }
         private void cmdAbout_Click(object sender, EventArgs e)
         {
             frmAbout frmAboutBox = new frmAbout();
@@ -549,6 +573,7 @@ namespace Photo_Dating
         {
             String[] strTmp = (String[])e.Data.GetData(DataFormats.FileDrop);
             // Only the first dropped file is loaded.
+            FermerDossier();
             LoadPhoto(strTmp[0]);
         }
         #endregion
@@ -581,15 +606,15 @@ namespace Photo_Dating
                 sbpEtat.Text = "Prêt...";
                 return;
             }
-            // The path is split on backslashes. strDossier keeps a trailing backslash so that
-            // strDossier + name forms a full path. For example, "C:\A\b.jpg" gives "C:\A\" and
-            // "b.jpg".
-            String[] strTmp = FileName.Split('\\');
+            // The path is split on the system's separator. strDossier keeps a trailing separator
+            // so that strDossier + name forms a full path. For example, "C:\A\b.jpg" gives "C:\A\"
+            // and "b.jpg".
+            String[] strTmp = FileName.Split(Path.DirectorySeparatorChar);
             strPhoto = strTmp[strTmp.Length - 1];
             strDossier = "";
             for (int i = 0; i < strTmp.Length - 1; i++)
             {
-                strDossier = strDossier + strTmp[i] + "\\";
+                strDossier = strDossier + strTmp[i] + Path.DirectorySeparatorChar;
             }
             sbpEtat.Text = "Chargement de l\'image";
             lblFileName.Text = strPhoto;
@@ -623,7 +648,11 @@ namespace Photo_Dating
                 cmdRename.Enabled = true;
                 cboPattern.Enabled = true;
                 chkBackup.Enabled = true;
-                générationNom();
+                // A loaded folder has already named its photos with the current mask.
+                if (dosDossier == null)
+                { générationNom(); }
+                else
+                { lblNewFileName.Text = dosDossier.GetNewName(); }
             }
             sbpEtat.Text = "Prêt...";
         }
@@ -637,36 +666,51 @@ namespace Photo_Dating
             bool bNExt = true;
             try
             {
-                String strPattern = cboPattern.Text;
-                String strFileName = lblFileName.Text;
-                String[] strTmp = strFileName.Split('.');
-                String strFileExt = strTmp[strTmp.Length - 1];
-                int iLenghtExt = strFileExt.Length + 1;
-                // Each backslash is doubled so the custom date format emits one literal backslash,
-                // which later becomes a subfolder separator.
-                strPattern = strPattern.Replace("\\", "\\\\");
-
-                // Both angle brackets become quote marks. Together with the quotes added at 614,
-                // everything outside <...> turns into quoted literal text and everything inside is
-                // left as a format specifier. For example, "<yyyy>-<MM>-<dd>" becomes
-                // "''yyyy'-'MM'-'dd''", which gives "2006-07-11".
-                strPattern = strPattern.Replace('<', '\'');
-                strPattern = strPattern.Replace('>', '\'');
-                // The star becomes the old name without its extension. iLenghtExt counts the dot,
-                // so "IMG_01.JPG" gives 4 and leaves "IMG_01". The replacement happens before
-                // quoting, so a star outside the tags lands in literal text.
-                strPattern = strPattern.Replace("*", lblFileName.Text.Remove(lblFileName.Text.Length - iLenghtExt, iLenghtExt));
-                // A dot in the pattern means the user supplies their own extension, so the
-                // original extension is not appended.
-                if (strPattern.Contains("."))
+                if (dosDossier != null)
                 {
-                    bNExt = false;
+                    // A loaded folder names its remaining photos itself, with its counter and
+                    // conditional zone rules, then sorts them again: its current photo is shown.
+                    dosDossier.Pattern = cboPattern.Text;
+                    if (!strPhoto.Equals(dosDossier.Current.FileName))
+                    {
+                        LoadPhoto(dosDossier.Current.Path + dosDossier.Current.FileName);
+                        cboPattern.Focus();
+                    }
+                    strNPhoto = dosDossier.GetNewName();
                 }
-                strPattern = '\'' + strPattern + '\'';
-                strNPhoto = dtpDate.Value.ToString(strPattern);
-                if (bNExt)
+                else
                 {
-                    strNPhoto = strNPhoto + "." + strFileExt;
+                    String strPattern = cboPattern.Text;
+                    String strFileName = lblFileName.Text;
+                    String[] strTmp = strFileName.Split('.');
+                    String strFileExt = strTmp[strTmp.Length - 1];
+                    int iLenghtExt = strFileExt.Length + 1;
+                    // Each backslash is doubled so the custom date format emits one literal backslash,
+                    // which later becomes a subfolder separator.
+                    strPattern = strPattern.Replace("\\", "\\\\");
+
+                    // Both angle brackets become quote marks. Together with the quotes added at 614,
+                    // everything outside <...> turns into quoted literal text and everything inside is
+                    // left as a format specifier. For example, "<yyyy>-<MM>-<dd>" becomes
+                    // "''yyyy'-'MM'-'dd''", which gives "2006-07-11".
+                    strPattern = strPattern.Replace('<', '\'');
+                    strPattern = strPattern.Replace('>', '\'');
+                    // The star becomes the old name without its extension. iLenghtExt counts the dot,
+                    // so "IMG_01.JPG" gives 4 and leaves "IMG_01". The replacement happens before
+                    // quoting, so a star outside the tags lands in literal text.
+                    strPattern = strPattern.Replace("*", lblFileName.Text.Remove(lblFileName.Text.Length - iLenghtExt, iLenghtExt));
+                    // A dot in the pattern means the user supplies their own extension, so the
+                    // original extension is not appended.
+                    if (strPattern.Contains("."))
+                    {
+                        bNExt = false;
+                    }
+                    strPattern = '\'' + strPattern + '\'';
+                    strNPhoto = dtpDate.Value.ToString(strPattern);
+                    if (bNExt)
+                    {
+                        strNPhoto = strNPhoto + "." + strFileExt;
+                    }
                 }
                 // Forbidden characters are routed through the same FormatException path as a bad
                 // format string. The resulting empty name disables cmdRename through
@@ -687,29 +731,41 @@ namespace Photo_Dating
         }
         private void LoadDossier(String Dossier)
         {
-            alPhotos = new System.Collections.ArrayList();
-            strDossier = Dossier;
-            String[] strTmp;
-            String strFileName;
-            // Two separate searches are made, one for ".jpg" and one for ".jpeg" files.
-            String[] files1 = System.IO.Directory.GetFiles(strDossier, "*.jpg");
-            String[] files2 = System.IO.Directory.GetFiles(strDossier, "*.jpeg");
-            foreach (String file in files1)
+            FermerDossier();
+            try
             {
-                strTmp = file.Split('\\');
-                strFileName = strTmp[strTmp.Length - 1];
-                alPhotos.Add(strFileName);
+                dosDossier = new Photo_Dating.Dossier(Dossier, cboPattern.Text, this);
             }
-            foreach (String file in files2)
+            catch (EmptyDirectoryException)
             {
-                strTmp = file.Split('\\');
-                strFileName = strTmp[strTmp.Length - 1];
-                alPhotos.Add(strFileName);
+                MessageBox.Show(this,
+                    "Le dossier sélectionné ne contient aucune photo JPEG",
+                    "Attention...",
+                    MessageBoxButtons.OK,
+                    MessageBoxIcon.Stop);
+                return;
             }
-            foreach (String file in alPhotos)
+            LoadPhoto(dosDossier.Current.Path + dosDossier.Current.FileName);
+            cmdSkip.Enabled = true;
+        }
+        /// <summary>
+        /// Releases the loaded folder's photos and leaves folder mode.
+        /// </summary>
+        private void FermerDossier()
+        {
+            if (dosDossier != null)
             {
-                MessageBox.Show(file);
+                dosDossier.Dispose();
+                dosDossier = null;
             }
+            cmdSkip.Enabled = false;
+        }
+        /// <summary>
+        /// Messages of the loaded folder are written into the status bar.
+        /// </summary>
+        public void Notify(object anObject)
+        {
+            sbpEtat.Text = anObject.ToString();
         }
         private DateTime getDateTaken(Image targetImg)
         {
