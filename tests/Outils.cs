@@ -145,6 +145,10 @@ static class Programme
 {
     public static AppDomain Lancer(CrossAppDomainDelegate pilote, params string[] arguments)
     {
+        // The settings written here are saved first, as at the end of a process.
+        Microsoft.Win32.RegistryKey cle = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Quareza-Softwares\Photo Dating");
+        if (cle != null)
+        { cle.Flush(); }
         AppDomain domaine = AppDomain.CreateDomain("Photo Dating", null, AppDomain.CurrentDomain.SetupInformation);
         domaine.DoCallBack(pilote);
         domaine.ExecuteAssembly(typeof(frmMain).Assembly.Location, arguments);
