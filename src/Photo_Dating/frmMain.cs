@@ -499,7 +499,7 @@ namespace Photo_Dating
             try
             {
                 dosDossier.Next();
-                LoadPhoto(dosDossier.Current.Path + dosDossier.Current.FileName);
+                LoadCurrent();
             }
             catch (IndexOutOfRangeException)
             {
@@ -673,7 +673,7 @@ namespace Photo_Dating
                     dosDossier.Pattern = cboPattern.Text;
                     if (!strPhoto.Equals(dosDossier.Current.FileName))
                     {
-                        LoadPhoto(dosDossier.Current.Path + dosDossier.Current.FileName);
+                        LoadCurrent();
                         cboPattern.Focus();
                     }
                     strNPhoto = dosDossier.GetNewName();
@@ -745,8 +745,15 @@ namespace Photo_Dating
                     MessageBoxIcon.Stop);
                 return;
             }
-            LoadPhoto(dosDossier.Current.Path + dosDossier.Current.FileName);
+            LoadCurrent();
             cmdSkip.Enabled = true;
+        }
+        /// <summary>
+        /// Shows the loaded folder's current photo.
+        /// </summary>
+        private void LoadCurrent()
+        {
+            LoadPhoto(dosDossier.Current.Path + dosDossier.Current.FileName);
         }
         /// <summary>
         /// Releases the loaded folder's photos and leaves folder mode.
