@@ -88,6 +88,8 @@ public class ConfigurationTests
             Assert.Equal(new object[] { "<yyyy>", "<dd>", "<MM>" }, liste.Items.Cast<object>());
             Outils.Controle<Button>(editeur, "cmdEdit").PerformClick();
             Assert.Equal("<dd>", masque.Text);
+            // Supprimer ne touche pas à la liste pendant une modification.
+            Outils.Controle<Button>(editeur, "cmdRemove").PerformClick();
             masque.Text = "<dddd>";
             ajouter.PerformClick();
             liste.SelectedIndex = 0;

@@ -27,9 +27,9 @@ public class DossierTests
     }
 
     /// <summary>Each photo of the folder, from its current one, with its new name.</summary>
-    List<string> Noms(string masque, out Dossier photos)
+    List<string> Noms(string masque, out Dossier photos, string chemin = null)
     {
-        photos = new Dossier(dossier, masque, new Observateur { Etats = etats });
+        photos = new Dossier(chemin ?? dossier, masque, new Observateur { Etats = etats });
         List<string> noms = new List<string>();
         try
         {
@@ -119,6 +119,33 @@ public class DossierTests
         Assert.Equal(attendus, string.Join("|", noms.OrderBy(n => n, StringComparer.Ordinal)));
         Assert.Equal(doublons, photos.Doublons);
         Assert.Contains("Recherche de doublons", etats);
+    }
+
+    [Fact]
+    public void LesDoublonsSontNumerotesParDateDePriseDeVueMemeSeparesParUneAutrePhoto()
+    {
+        // d, prise à la même minute que a et b mais après c, a été retouchée en 2012. Le dossier
+        // est donné avec son séparateur final, comme la racine d'un disque.
+        Outils.Photo(dossier, "d.jpg", "2012:01:01 00:00:00", "2008:03:04 14:38:00");
+        Dossier photos;
+        List<string> noms = Noms("<mm><?_<#>?>", out photos, dossier + Path.DirectorySeparatorChar);
+        Assert.Equal("a.jpg > 38_1.jpg|b.jpg > 38_2.jpg|c.jpeg > 05.jpeg|d.jpg > 38_3.jpg",
+                     string.Join("|", noms.OrderBy(n => n, StringComparer.Ordinal)));
+    }
+
+    [Fact]
+    public void UnNouveauMasqueLaisseLesPhotosDejaTraiteesEtRecalculeLesDoublons()
+    {
+        Dossier photos = new Dossier(dossier, "<yyyy>-<MM>-<dd><?_<#>?>", new Observateur { Etats = etats });
+        photos.Next();
+        photos.Pattern = "<ss>";
+        Assert.Equal("c.jpeg > 00.jpeg", photos.Current.FileName + " > " + photos.GetNewName());
+        // b et c ont été prises un mardi.
+        photos.Pattern = "<ddd>.jpg";
+        Assert.True(photos.Doublons);
+        photos.Pattern = "<ddd>_<#>.jpg";
+        Assert.False(photos.Doublons);
+        photos.Dispose();
     }
 
     [Fact]

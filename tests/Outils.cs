@@ -29,9 +29,10 @@ static class Outils
 
     /// <summary>
     /// Writes a small JPEG; a date ("2006:07:11 14:38:53") goes into its EXIF DateTime (tag 306
-    /// of IFD0), as a camera writes it.
+    /// of IFD0), as a camera writes it. A date taken goes into DateTimeOriginal (tag 36867 of the
+    /// Exif IFD), and date is then the date of an edit.
     /// </summary>
-    public static string Photo(string dossier, string nom, string date)
+    public static string Photo(string dossier, string nom, string date, string prise = null)
     {
         MemoryStream jpeg = new MemoryStream();
         using (Bitmap bmp = new Bitmap(16, 12))
@@ -47,13 +48,31 @@ static class Outils
             w.Write(Encoding.ASCII.GetBytes("Exif\0\0II"));
             w.Write((ushort)42);
             w.Write(8);
-            w.Write((ushort)1);
+            byte[] original = Encoding.ASCII.GetBytes(prise + "\0");
+            int donnees = prise == null ? 26 : 56;
+            w.Write((ushort)(prise == null ? 1 : 2));
             w.Write((ushort)306);
             w.Write((ushort)2);
             w.Write(texte.Length);
-            w.Write(26);
+            w.Write(donnees);
+            if (prise != null)
+            {
+                // IFD0 points at the Exif IFD, which follows it at 38 and holds one tag.
+                w.Write((ushort)34665);
+                w.Write((ushort)4);
+                w.Write(1);
+                w.Write(38);
+                w.Write(0);
+                w.Write((ushort)1);
+                w.Write((ushort)36867);
+                w.Write((ushort)2);
+                w.Write(original.Length);
+                w.Write(donnees + texte.Length);
+            }
             w.Write(0);
             w.Write(texte);
+            if (prise != null)
+            { w.Write(original); }
             int longueur = (int)exif.Length + 2;
             fichier.Write(new byte[] { 0xFF, 0xE1, (byte)(longueur >> 8), (byte)longueur }, 0, 4);
             exif.WriteTo(fichier);

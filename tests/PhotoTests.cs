@@ -17,7 +17,8 @@ public class PhotoTests : IDisposable
     public PhotoTests()
     {
         Outils.Reglages(Outils.MasqueParDefaut, CheckState.Unchecked);
-        photo = Outils.Photo(dossier, "p1.jpg", "2006:07:11 14:38:53");
+        // Retouchée en 2010, la photo garde sa date de prise de vue.
+        photo = Outils.Photo(dossier, "p1.jpg", "2010:05:06 07:08:09", "2006:07:11 14:38:53");
     }
 
     public void Dispose()
@@ -53,6 +54,12 @@ public class PhotoTests : IDisposable
         Assert.Equal("2006-07-11, 14h38.jpg", Texte("lblNewFileName"));
         Assert.Equal(new DateTime(2006, 7, 11, 14, 38, 53), Outils.Controle<DateTimePicker>(fenetre, "dtpDate").Value);
         Assert.True(Outils.Controle<Button>(fenetre, "cmdRename").Enabled);
+
+        // Une photo sans extension n'en reçoit pas.
+        fenetre.Dispose();
+        File.Copy(photo, Path.Combine(dossier, "p2"));
+        Ouvrir(Path.Combine(dossier, "p2"), DialogResult.OK);
+        Assert.Equal("2006-07-11, 14h38", Texte("lblNewFileName"));
     }
 
     [Fact]

@@ -75,11 +75,9 @@ namespace Photo_Dating
 
         public static void Initialize()
         {
-            // Throws if the Software key cannot be opened for writing, since OpenSubKey then
-            // returns null.
-            regPhotoDating = Registry.CurrentUser.OpenSubKey("Software", true)
-                       .CreateSubKey("Quareza-Softwares")
-                       .CreateSubKey("Photo Dating");
+            // Throws if the Software key cannot be opened for writing. The whole path is opened
+            // in one call, so no handle of the keys on the way is left open.
+            regPhotoDating = Registry.CurrentUser.CreateSubKey("Software\\Quareza-Softwares\\Photo Dating");
 
             // valeur/valeur par défaut
             string txt = (string)regPhotoDating.GetValue("CurrentPattern");

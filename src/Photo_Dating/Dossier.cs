@@ -188,7 +188,8 @@ namespace Photo_Dating
         {
             listePhoto Litmp = new listePhoto();
             /* On prépare la chaine pour obtenir le nom avec extension */
-            Int32 tmp = path.Length + 1;
+            // A path that already ends with the separator, such as a drive's root, adds none.
+            Int32 tmp = path.TrimEnd(Path.DirectorySeparatorChar).Length + 1;
             string[] fichiers = Directory.GetFiles(path, "*.jpg");
             string[] fichiers2 = Directory.GetFiles(path, "*.jpeg");
 
@@ -265,7 +266,8 @@ namespace Photo_Dating
             catch (FormatException)
             { doublons = true; }
             /* On trie dans l'ordre alphabétique */
-            liPhotos.Sort();
+            // Only the photos from currentIndex on: those already handled keep their place.
+            liPhotos.Sort(currentIndex, liPhotos.Count - currentIndex, null);
 
         }
 
@@ -402,6 +404,8 @@ namespace Photo_Dating
             /* On recherche les doublons */
             if (blnZoneCompteur)
             {
+                // Numbered names leave no duplicates, whatever the previous mask left.
+                doublons = false;
                 InsertCompteur();
                 return;
             }
@@ -424,10 +428,14 @@ namespace Photo_Dating
         private void CheckDoublons()
         {
             NotifyObservers("Recherche de doublons");
-            // Sorted by new name, then by date. The result replaces the contents of liPhotos.
+            // From currentIndex on, sorted by new name, then by date for equal names, so that
+            // duplicates are adjacent. The result replaces the contents of liPhotos.
             listePhoto[] liArray = liPhotos.ToArray();
-            Array.Sort(liArray, listePhoto.CompareByNewName);
-            Array.Sort(liArray, listePhoto.CompareByDateTaken);
+            Array.Sort(liArray, currentIndex, liArray.Length - currentIndex, Comparer<listePhoto>.Create(delegate (listePhoto a, listePhoto b)
+            {
+                Int32 ordre = listePhoto.CompareByNewName(a, b);
+                return ordre != 0 ? ordre : listePhoto.CompareByDateTaken(a, b);
+            }));
             liPhotos.Clear();
             liPhotos.AddRange(liArray);
             doublons = false;

@@ -79,9 +79,10 @@ namespace Photo_Dating
         {
             try
             {
-                // Tag 306 holds the date as "yyyy:MM:dd HH:mm:ss"; a missing tag or any parse
-                // failure falls to the catch.
-                PropertyItem p = this.Image.GetPropertyItem(306);
+                // Tag 36867 (DateTimeOriginal) holds the date taken as "yyyy:MM:dd HH:mm:ss"; a
+                // photo without it is read from tag 306 (DateTime), which editing rewrites. A
+                // missing tag or any parse failure falls to the catch.
+                PropertyItem p = this.Image.GetPropertyItem(Array.IndexOf(this.Image.PropertyIdList, 36867) != -1 ? 36867 : 306);
                 DateTime dateTime;
                 string stringTime = System.Text.Encoding.UTF8.GetString(p.Value).Trim();
                 string a = stringTime.Substring(stringTime.IndexOf(" "), stringTime.Length - stringTime.IndexOf(" "));
@@ -163,14 +164,12 @@ namespace Photo_Dating
             // yyyy '-x'".
             Pattern = Pattern.Replace('<', '\'');
             Pattern = Pattern.Replace('>', '\'');
-            // The original name is inserted after escaping, so quotes or backslashes in it are not
-            // escaped and may alter the format.
-            Pattern = Pattern.Replace("*", nomFichier);
-
-            // Any dot in the pattern, including one from the original name, suppresses the
-            // automatic extension.
+            // A dot typed in the pattern suppresses the automatic extension; one from the original
+            // name does not.
             if (Pattern.Contains("."))
                 addExt = false;
+            // The original name is inserted after escaping, so its own quotes are escaped here.
+            Pattern = Pattern.Replace("*", nomFichier.Replace("\'", "\\\'"));
 
             Pattern = '\'' + Pattern + '\'';
 
@@ -201,8 +200,7 @@ namespace Photo_Dating
         {
             PropertyItem p;
 
-            // hh is the 12-hour clock, so afternoon times are written the same as morning ones.
-            string dateTakenString = this.dateTaken.ToString("yyyy:MM:dd hh:mm:ss");
+            string dateTakenString = this.dateTaken.ToString("yyyy:MM:dd HH:mm:ss");
             char[] tab = dateTakenString.ToCharArray();
             byte[] tab2 = new byte[tab.Length + 1];
 
@@ -214,8 +212,8 @@ namespace Photo_Dating
 
             p = this.Image.GetPropertyItem(306);
             p.Id = 306;
-            // Len excludes the trailing zero byte held in Value.
-            p.Len = tab.Length;
+            // Len counts the trailing zero byte held in Value, as ASCII tags require.
+            p.Len = tab2.Length;
             p.Type = 2;
             p.Value = tab2;
 

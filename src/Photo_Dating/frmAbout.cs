@@ -161,12 +161,15 @@ namespace Photo_Dating
 		{
 			// Draws the owner's icon, so the form must be shown with an owner; Owner being null
 			// throws here.
-			e.Graphics.DrawIcon(new Icon(Owner.Icon, 48, 48), 0,0);
+			// The 48 x 48 copy is released once drawn.
+			using (Icon icone = new Icon(Owner.Icon, 48, 48))
+			{ e.Graphics.DrawIcon(icone, 0,0); }
 		}
 
 		private void picDS_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			e.Graphics.DrawIcon(new Icon(this.Icon, 48, 48), 0,0);
+			using (Icon icone = new Icon(this.Icon, 48, 48))
+			{ e.Graphics.DrawIcon(icone, 0,0); }
 		}
 
 		private void lnkQuarezaSoftwares_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)

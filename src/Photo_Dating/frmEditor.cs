@@ -159,8 +159,8 @@ namespace Photo_Dating
             }
             else
             {
-                // In edit mode the entry is replaced in place. The combo was disabled when editing
-                // began, so EditIndex still points at the same item.
+                // In edit mode the entry is replaced in place. The combo and Remove were disabled
+                // when editing began, so EditIndex still points at the same item.
                 cboPatterns.Items.RemoveAt(EditIndex);
                 cboPatterns.Items.Insert(EditIndex, txtPattern.Text);
                 cboPatterns_Update(EditIndex);
@@ -193,8 +193,10 @@ namespace Photo_Dating
             txtPattern.SelectionStart = txtPattern.Text.Length;
             EditMode = true;
             EditIndex = cboPatterns.SelectedIndex;
-            // Locking the combo keeps EditIndex valid until Add ends edit mode.
+            // Locking the combo and Remove keeps EditIndex valid until Add ends edit mode, which
+            // enables Remove again.
             cboPatterns.Enabled = false;
+            cmdRemove.Enabled = false;
             txtPattern.Focus();
         }
 
@@ -235,14 +237,11 @@ namespace Photo_Dating
         private void picHelp_Paint(object sender, PaintEventArgs e)
         {
             // Tag holds a bool for whether the balloon is shown. The designer sets it to false,
-            // and the cast depends on that.
-            if ((bool)picHelp.Tag == true)
+            // and the cast depends on that. Each read of a resource icon is a new Icon, released
+            // once drawn.
+            using (Icon icoAide = (bool)picHelp.Tag == true ? Properties.Resources.icoHelp : Properties.Resources.icoNoHelp)
             {
-                e.Graphics.DrawIcon(Properties.Resources.icoHelp, 0, 0);
-            }
-            else
-            {
-                e.Graphics.DrawIcon(Properties.Resources.icoNoHelp, 0, 0);
+                e.Graphics.DrawIcon(icoAide, 0, 0);
             }
         }
 

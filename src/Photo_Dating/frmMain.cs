@@ -454,9 +454,12 @@ namespace Photo_Dating
                     }
                     catch (IOException ex)
                     {
-                        // After a failed move the source still exists, so the bitmap is reopened
-                        // from it to restore the loaded state.
-                        bmpPhoto = new Bitmap(SourceName);
+                        // After a failed move the source usually still exists, and the bitmap is
+                        // reopened from it to restore the loaded state.
+                        if (File.Exists(SourceName))
+                        {
+                            bmpPhoto = new Bitmap(SourceName);
+                        }
                         if (MessageBox.Show(ex.Message, "Impossible de renommer la photo", MessageBoxButtons.RetryCancel, MessageBoxIcon.Warning) == DialogResult.Retry)
                         {
                             // Retry re-enters this same handler, so each retry nests one more
@@ -535,13 +538,10 @@ namespace Photo_Dating
         }
         private void picHelp_Paint(object sender, PaintEventArgs e)
         {
-            if ((String)this.Tag == "true")
+            // Each read of a resource icon is a new Icon, released once drawn.
+            using (Icon icoAide = (String)this.Tag == "true" ? Resources.icoHelp : Resources.icoNoHelp)
             {
-                e.Graphics.DrawIcon(Resources.icoHelp, 0, 0);
-            }
-            else
-            {
-                e.Graphics.DrawIcon(Resources.icoNoHelp, 0, 0);
+                e.Graphics.DrawIcon(icoAide, 0, 0);
             }
         }
         private void picHelp_Click(object sender, EventArgs e)
@@ -619,8 +619,13 @@ namespace Photo_Dating
             sbpEtat.Text = "Chargement de l\'image";
             lblFileName.Text = strPhoto;
             // The preview gets its own copy, so disposing bmpPhoto before a move does not clear
-            // the picture box.
+            // the picture box. The previous photo's copy is released once replaced.
+            Image imgApercu = picPreview.Image;
             picPreview.Image = new Bitmap(bmpPhoto);
+            if (imgApercu != null)
+            {
+                imgApercu.Dispose();
+            }
 
             sbpEtat.Text = "Lecture de la date...";
             DateTime photoDate = getDateTaken(bmpPhoto);
@@ -645,7 +650,9 @@ namespace Photo_Dating
                 dtpDate.MinDate = photoDate;
                 dtpDate.MaxDate = photoDate;
                 dtpDate.Enabled = true;
-                cmdRename.Enabled = true;
+                // The label still holds the previous name: a new name that differs from it sets
+                // the button through TextChanged, and an equal one, even empty, keeps this state.
+                cmdRename.Enabled = !lblNewFileName.Text.Equals("");
                 cboPattern.Enabled = true;
                 chkBackup.Enabled = true;
                 // A loaded folder has already named its photos with the current mask.
@@ -683,8 +690,9 @@ namespace Photo_Dating
                     String strPattern = cboPattern.Text;
                     String strFileName = lblFileName.Text;
                     String[] strTmp = strFileName.Split('.');
-                    String strFileExt = strTmp[strTmp.Length - 1];
-                    int iLenghtExt = strFileExt.Length + 1;
+                    // A name without a dot has no extension: nothing is cut from it.
+                    String strFileExt = strTmp.Length > 1 ? strTmp[strTmp.Length - 1] : "";
+                    int iLenghtExt = strTmp.Length > 1 ? strFileExt.Length + 1 : 0;
                     // Each backslash is doubled so the custom date format emits one literal backslash,
                     // which later becomes a subfolder separator.
                     strPattern = strPattern.Replace("\\", "\\\\");
@@ -697,11 +705,12 @@ namespace Photo_Dating
                     strPattern = strPattern.Replace('>', '\'');
                     // The star becomes the old name without its extension. iLenghtExt counts the dot,
                     // so "IMG_01.JPG" gives 4 and leaves "IMG_01". The replacement happens before
-                    // quoting, so a star outside the tags lands in literal text.
-                    strPattern = strPattern.Replace("*", lblFileName.Text.Remove(lblFileName.Text.Length - iLenghtExt, iLenghtExt));
-                    // A dot in the pattern means the user supplies their own extension, so the
-                    // original extension is not appended.
-                    if (strPattern.Contains("."))
+                    // quoting, so a star outside the tags lands in literal text, where the old
+                    // name's own quotes are escaped.
+                    strPattern = strPattern.Replace("*", lblFileName.Text.Remove(lblFileName.Text.Length - iLenghtExt, iLenghtExt).Replace("\'", "\\\'"));
+                    // A dot typed in the pattern means the user supplies their own extension, so the
+                    // original extension is not appended; a file without one gets none.
+                    if (cboPattern.Text.Contains(".") || strFileExt.Equals(""))
                     {
                         bNExt = false;
                     }
@@ -778,8 +787,10 @@ namespace Photo_Dating
         {
             try
             {
-                // Tag 306 is the EXIF DateTime field, stored as text like "2006:07:11 14:38:53".
-                PropertyItem propItem = targetImg.GetPropertyItem(306);
+                // Tag 36867 is the EXIF DateTimeOriginal field, the date taken, stored as text like
+                // "2006:07:11 14:38:53". A photo without it is read from tag 306 (DateTime), which
+                // editing rewrites.
+                PropertyItem propItem = targetImg.GetPropertyItem(Array.IndexOf(targetImg.PropertyIdList, 36867) != -1 ? 36867 : 306);
                 DateTime photoDate;
                 String text = Encoding.UTF8.GetString(propItem.Value).Trim();
                 // The time part keeps its leading space and colons. Only the first ten characters,
