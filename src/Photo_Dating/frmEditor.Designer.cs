@@ -117,7 +117,7 @@ namespace Photo_Dating
             this.cmdRemove.Name = "cmdRemove";
             this.cmdRemove.Size = new System.Drawing.Size(20, 20);
             this.cmdRemove.TabIndex = 11;
-            this.cmdRemove.Tag = (object)(Resources.icoRemove);
+            this.cmdRemove.Tag = Resources.icoRemove;
             this.cmdRemove.UseVisualStyleBackColor = true;
             this.cmdRemove.Click += new System.EventHandler(this.cmdRemove_Click);
             this.cmdRemove.Paint += new System.Windows.Forms.PaintEventHandler(this.cmdRemove_Paint);
@@ -130,7 +130,7 @@ namespace Photo_Dating
             this.cmdEdit.Name = "cmdEdit";
             this.cmdEdit.Size = new System.Drawing.Size(20, 20);
             this.cmdEdit.TabIndex = 12;
-            this.cmdEdit.Tag = (object)(Resources.icoEdition);
+            this.cmdEdit.Tag = Resources.icoEdition;
             this.cmdEdit.UseVisualStyleBackColor = true;
             this.cmdEdit.Click += new System.EventHandler(this.cmdEdit_Click);
             this.cmdEdit.Paint += new System.Windows.Forms.PaintEventHandler(this.cmdEdit_Paint);
@@ -154,7 +154,7 @@ namespace Photo_Dating
             this.picHelp.Size = new System.Drawing.Size(16, 16);
             this.picHelp.TabIndex = 16;
             this.picHelp.TabStop = false;
-            this.picHelp.Tag = (Object)false;
+            this.picHelp.Tag = false;
             this.picHelp.Click += new System.EventHandler(this.picHelp_Click);
             this.picHelp.Paint += new System.Windows.Forms.PaintEventHandler(this.picHelp_Paint);
             // 
@@ -162,7 +162,7 @@ namespace Photo_Dating
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.CancelButton = (System.Windows.Forms.IButtonControl)(this.cmdCancel);
+            this.CancelButton = this.cmdCancel;
             this.ClientSize = new System.Drawing.Size(297, 100);
             this.Controls.Add(this.picHelp);
             this.Controls.Add(this.cmdEdit);

@@ -208,7 +208,7 @@ namespace Photo_Dating
         private void cmdEdit_EnabledChanged(object sender, EventArgs e)
         {
             if (cmdEdit.Enabled == true)
-            { cmdEdit.Tag = (object)Resources.icoEdition; }
+            { cmdEdit.Tag = Resources.icoEdition; }
             else
             { cmdEdit.Tag = Resources.icoNoEdition; }
             cmdEdit.Refresh();

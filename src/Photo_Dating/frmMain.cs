@@ -368,7 +368,7 @@ namespace Photo_Dating
         private void cmdPhoto_Click(object sender, EventArgs e)
         {
             sbpEtat.Text = "Sélection d\'une photo...";
-            ofdPhoto.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures).ToString();
+            ofdPhoto.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
             ofdPhoto.FileName = "";
             ofdPhoto.ShowDialog(this);
             // An empty FileName after the dialog means nothing was chosen or the dialog was
@@ -697,7 +697,7 @@ namespace Photo_Dating
                     // which later becomes a subfolder separator.
                     strPattern = strPattern.Replace("\\", "\\\\");
 
-                    // Both angle brackets become quote marks. Together with the quotes added at 614,
+                    // Both angle brackets become quote marks. Together with the quotes added below,
                     // everything outside <...> turns into quoted literal text and everything inside is
                     // left as a format specifier. For example, "<yyyy>-<MM>-<dd>" becomes
                     // "''yyyy'-'MM'-'dd''", which gives "2006-07-11".
