@@ -83,22 +83,20 @@ namespace Photo_Dating
                 // photo without it is read from tag 306 (DateTime), which editing rewrites. A
                 // missing tag or any parse failure falls to the catch.
                 PropertyItem p = this.Image.GetPropertyItem(Array.IndexOf(this.Image.PropertyIdList, 36867) != -1 ? 36867 : 306);
-                DateTime dateTime;
                 string stringTime = System.Text.Encoding.UTF8.GetString(p.Value).Trim();
-                string a = stringTime.Substring(stringTime.IndexOf(" "), stringTime.Length - stringTime.IndexOf(" "));
+                string heurePhoto = stringTime.Substring(stringTime.IndexOf(" "), stringTime.Length - stringTime.IndexOf(" "));
                 string datePhoto = stringTime.Substring(0, 10);
                 // Colons in the date part are turned into dashes so DateTime.Parse reads
                 // "2005:03:05 14:20:00" as "2005-03-05 14:20:00".
                 datePhoto = datePhoto.Replace(":", "-");
-                stringTime = datePhoto + a; // stringTime prend la valeur de la date de la photo avec des "-" au lieu des ":"
-                dateTime = DateTime.Parse(stringTime);
-                dateTaken = dateTime;
+                stringTime = datePhoto + heurePhoto; // stringTime prend la valeur de la date de la photo avec des "-" au lieu des ":"
+                dateTaken = DateTime.Parse(stringTime);
             }
             catch (Exception)
             {
-                // DateTime(0) marks an unreadable date; callers see year 1 rather than an
+                // DateTime.MinValue marks an unreadable date; callers see year 1 rather than an
                 // exception.
-                dateTaken = new DateTime(0);
+                dateTaken = DateTime.MinValue;
             }
         }
         /// <summary>

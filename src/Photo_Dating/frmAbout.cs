@@ -183,12 +183,10 @@ namespace Photo_Dating
 
 		private string getVersion(bool blnShort)
 		{
-			string aux;
 			string[] tbVer;
 			string retVal;
 			/* Get Informations to build strings */
-			aux = Application.ProductVersion;
-			tbVer = aux.Split('.');
+			tbVer = Application.ProductVersion.Split('.');
 
 			retVal = "";
 			if (tbVer[0].Equals("0")) { retVal = "Bêta "; 

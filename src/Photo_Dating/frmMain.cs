@@ -629,8 +629,8 @@ namespace Photo_Dating
 
             sbpEtat.Text = "Lecture de la date...";
             DateTime photoDate = getDateTaken(bmpPhoto);
-            // getDateTaken returns DateTime(0) for any read or parse failure.
-            if (photoDate.Equals(new System.DateTime(0)))
+            // getDateTaken returns DateTime.MinValue for any read or parse failure.
+            if (photoDate.Equals(DateTime.MinValue))
             {
                 MessageBox.Show(this,
                     "La photo sélectionnée ne possède pas d\'informations EXIF valide",
@@ -791,7 +791,6 @@ namespace Photo_Dating
                 // "2006:07:11 14:38:53". A photo without it is read from tag 306 (DateTime), which
                 // editing rewrites.
                 PropertyItem propItem = targetImg.GetPropertyItem(Array.IndexOf(targetImg.PropertyIdList, 36867) != -1 ? 36867 : 306);
-                DateTime photoDate;
                 String text = Encoding.UTF8.GetString(propItem.Value).Trim();
                 // The time part keeps its leading space and colons. Only the first ten characters,
                 // the date, have their colons turned into dashes so DateTime.Parse accepts it,
@@ -800,12 +799,11 @@ namespace Photo_Dating
                 String strDate = text.Substring(0, 10);
                 strDate = strDate.Replace(":", "-");
                 text = strDate + strTime;
-                photoDate = DateTime.Parse(text);
-                return photoDate;
+                return DateTime.Parse(text);
             }
             catch (Exception)
             {
-                return new DateTime(0);
+                return DateTime.MinValue;
             }
         }
         private String getTexteAide()
