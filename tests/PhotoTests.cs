@@ -67,6 +67,8 @@ public class PhotoTests : IDisposable
     {
         fenetre = new frmMain();
         fenetre.Show();
+        // Le dossier où la boîte s'ouvre existe, comme chez l'utilisateur ; sinon Mono demande un autre dossier.
+        Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.MyPictures));
         FileDialog dialogue = (FileDialog)Outils.Champ(fenetre, "ofdPhoto");
         using (new Fenetres("DialogForm", delegate
         {
