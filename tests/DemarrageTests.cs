@@ -18,9 +18,10 @@ public class DemarrageTests
             {
                 aPropos.Refresh();
                 AppDomain.CurrentDomain.SetData("aPropos", aPropos.Text + "|" + Outils.Controle<Label>(aPropos, "lblApplication").Text);
-                aPropos.DialogResult = DialogResult.OK;
+                Outils.Controle<Button>(aPropos, "cmdOK").PerformClick();
             });
             Outils.Controle<Button>(fenetre, "cmdAbout").PerformClick();
+            AppDomain.CurrentDomain.SetData("active", fenetre.Enabled);
         });
     }
 
@@ -34,6 +35,7 @@ public class DemarrageTests
                      domaine.GetData("fenetre"));
         Assert.Equal("À propos de Photo Dating Bêta 7|Photo Dating     Bêta 7 (build " + version.Revision + ")",
                      domaine.GetData("aPropos"));
+        Assert.Equal(true, domaine.GetData("active"));
         AppDomain.Unload(domaine);
     }
 

@@ -174,12 +174,12 @@ static class Programme
         return domaine;
     }
 
-    /// <summary>Hands the main window to action once it's open, from the message loop.</summary>
+    /// <summary>Hands the main window to action once it's open, from the message loop, then ends the program as Quitter does.</summary>
     public static void Fenetre(Action<Form> action)
     {
         new Fenetres("frmMain", delegate (Form fenetre)
         {
-            fenetre.BeginInvoke(new MethodInvoker(delegate { action(fenetre); fenetre.Close(); }));
+            fenetre.BeginInvoke(new MethodInvoker(delegate { action(fenetre); Application.Exit(); }));
         });
     }
 }

@@ -153,7 +153,7 @@ namespace Photo_Dating
 		private void cmdOK_Click(object sender, System.EventArgs e)
 		{
 			// Disposing here means this instance cannot be shown again.
-			this.Hide();
+			this.Close();
 			this.Dispose();
 		}
 
